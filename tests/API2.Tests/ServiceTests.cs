@@ -19,10 +19,14 @@ namespace API2.Tests
         // "audit" encrypted as the README shows: AES-256-CBC with the service's all-zero key and IV
         public const string EncryptedAudit = "C79YZCwjgBsj9qRyMIJJYA==";
         public static readonly HttpClient Client = new HttpClient { BaseAddress = new Uri("http://localhost:8080/") };
-        public WebServiceHost Host = Program.Start();
+        public const string AutoBackupStatePath = @"C:\ProgramData\CALSAVEX_AuditTrail\autobackup.json";
+        public WebServiceHost Host;
 
         public Service()
         {
+            // No automatic backup left from an earlier run: the one at start would race with the tests
+            File.Delete(AutoBackupStatePath);
+            Host = Program.Start();
             ServiceTests.Post("InitDatabase", new { user = EncryptedAudit, password = EncryptedAudit });
         }
 
@@ -80,6 +84,11 @@ namespace API2.Tests
                     return cmd.ExecuteScalar();
                 }
             }
+        }
+
+        private static AutoBackupState ReadAutoBackupState()
+        {
+            return JsonConvert.DeserializeObject<AutoBackupState>(File.ReadAllText(Service.AutoBackupStatePath));
         }
 
         private static string TempFile(string name)
@@ -201,17 +210,48 @@ namespace API2.Tests
         }
 
         [Fact]
-        public void ConfigureAutoBackup_WritesTheBackupState()
+        public void ConfigureAutoBackup_WritesTheBackupState_ThatTheAutomaticBackupRunsOncePerInterval()
         {
             string folder = TempFile("autobackup");
+            if (Directory.Exists(folder))
+            {
+                Directory.Delete(folder, true);
+            }
+            Directory.CreateDirectory(folder);
+            Insert(100, 1, 9, "backed up row");
 
             Assert.True((bool)Read(Post("ConfigureAutoBackup", new { days = 2, path = folder, enabled = true })));
-
-            var state = JsonConvert.DeserializeObject<AutoBackupState>(File.ReadAllText(@"C:\ProgramData\CALSAVEX_AuditTrail\autobackup.json"));
+            AutoBackupState state = ReadAutoBackupState();
             Assert.Equal(2, state.DaysInterval);
             Assert.Equal(folder, state.Path);
             Assert.Equal(0, state.LastBackupTimestamp);
             Assert.True(state.Enabled);
+
+            Program.RunAutoBackup();
+            string dump = Assert.Single(Directory.GetFiles(folder, "backup_*.sql"));
+            Assert.Contains("backed up row", File.ReadAllText(dump));
+            Assert.Equal("backup_" + ReadAutoBackupState().LastBackupTimestamp + ".sql", Path.GetFileName(dump));
+
+            Insert(200, 1, 9, "row after the backup");
+            Program.RunAutoBackup();
+            Assert.DoesNotContain("row after the backup", File.ReadAllText(Assert.Single(Directory.GetFiles(folder))));
+        }
+
+        [Fact]
+        public void AutomaticBackup_SkipsWhenDisabled_AndTriesAgainAfterAFailedExport()
+        {
+            string folder = TempFile("autobackup-disabled");
+            Post("ConfigureAutoBackup", new { days = 0, path = folder, enabled = false });
+            Program.RunAutoBackup();
+            Assert.False(Directory.Exists(folder));
+
+            // A folder inside a file: the export fails, the service goes on and the state stays to be tried again
+            string file = TempFile("not-a-folder");
+            File.WriteAllText(file, "");
+            Post("ConfigureAutoBackup", new { days = 0, path = Path.Combine(file, "backups"), enabled = true });
+            Program.RunAutoBackup();
+            Assert.Equal(0, ReadAutoBackupState().LastBackupTimestamp);
+            Assert.Equal(HttpStatusCode.OK, Get("GetEnabledLogs").StatusCode);
         }
     }
 }
